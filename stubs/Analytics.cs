@@ -1,0 +1,12 @@
+// Stand-in for the analytics service: prints each custom event with its values.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Analytics {
+
+	public static class Analytics {
+		public static void CustomEvent(string customEventName, IDictionary<string, object> eventData) {
+			Debug.Log("Analytics: " + customEventName + " {" + string.Join(", ", eventData.Select(e => e.Key + ": " + e.Value)) + "}");
+		}
+	}
+}
