@@ -39,11 +39,7 @@ namespace UnityEngine {
 				clock += FrameTime;
 				Time.time = (float)clock;
 				Time.deltaTime = FrameTime;
-				List<MonoBehaviour> live = new List<MonoBehaviour>();
-				foreach (GameObject go in Objects.ToArray())
-					if (go.activeInHierarchy)
-						foreach (Component c in go.components.ToArray())
-							if (c is MonoBehaviour b) live.Add(b);
+				MonoBehaviour[] live = Object.FindObjectsOfType<MonoBehaviour>();
 				foreach (MonoBehaviour b in live) {
 					if (!b.started) {
 						b.started = true;
