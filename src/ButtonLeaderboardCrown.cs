@@ -32,9 +32,11 @@ public class ButtonLeaderboardCrown : MonoBehaviour {
 			if(sortedPlayers.Count >= 2 && sortedPlayers[1].id == FacebookSocial.Instance.MyProfile.id)
 			{
 				CrownImage.sprite = CrownSilver;
+				Offset.gameObject.SetActive(true);
 			}else if(sortedPlayers.Count >= 3 && sortedPlayers[2].id == FacebookSocial.Instance.MyProfile.id)
 			{
 				CrownImage.sprite = CrownBronze;
+				Offset.gameObject.SetActive(true);
 			}
 			else{
 				Offset.gameObject.SetActive(false);

@@ -63,10 +63,11 @@ public class DailyRewardPopup : MonoBehaviour {
 
 	/// <summary>
 	/// Picks the lowest unclaimed day, and only once 24 hours have passed since the last claim.
-	/// Otherwise CurrentDay keeps its previous value.
+	/// Otherwise CurrentDay is 0 and no popup opens.
 	/// </summary>
 	public void CheckDailyReward()
 	{
+		CurrentDay = 0;
 		if (!WasDayGiven (1) && Did24HorsPassedSinceLastReward ())
 		{
 			CurrentDay = 1;

@@ -47,6 +47,7 @@ public class GooglePermissionPopup : MonoBehaviour {
             Analytics.CustomEvent("googlePermission_SETTINGS", new Dictionary<string, object>());
         }
         else {
+            PlayerPrefs.SetInt("GOOGLE_PERMISSION_REQUESTED", 1);
             PermissionGranterUnity.GrantPermission("android.permission.WRITE_EXTERNAL_STORAGE", PermissionGrantedCallback);
         }
 
@@ -90,9 +91,9 @@ public class GooglePermissionPopup : MonoBehaviour {
     }
 
     private bool DontAskAgainWasClicked() {
-        // Android also returns false here before the permission was ever requested, so a
-        // first-time request is treated the same as a lasting refusal.
-        return !AndroidPermissionManager.ShouldShowRequestPermissionRationale(AndroidPermission.WRITE_EXTERNAL_STORAGE);
+        // Android also returns false here before the permission was ever requested, so only a
+        // request made before counts as a lasting refusal.
+        return PlayerPrefs.HasKey("GOOGLE_PERMISSION_REQUESTED") && !AndroidPermissionManager.ShouldShowRequestPermissionRationale(AndroidPermission.WRITE_EXTERNAL_STORAGE);
     }
 
     public void OpenSettings() {

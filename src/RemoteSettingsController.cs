@@ -13,10 +13,10 @@ public class RemoteSettingsController : MonoBehaviour {
 		// Only the first instance becomes Instance; later ones never replace it.
 		if (Instance == null){
 			Instance = this;
-		}
 
-		// Keeps this object alive across scene loads.
-		DontDestroyOnLoad(this.gameObject);
+			// Keeps the first instance alive across scene loads; a later copy goes with its scene.
+			DontDestroyOnLoad(this.gameObject);
+		}
 	}
 
 	public bool REMOTE_SETTING_OFFER_ALL_LEVELS{

@@ -42,8 +42,8 @@ public class VideoLimitedOffer : MonoBehaviour
 
     private void OnDisable()
     {
-        EventManager.StartListening("VideoCompleted", VideoCompletedHandler);
-        EventManager.StartListening("VideoFailed", VideoFailedHandler);
+        EventManager.StopListening("VideoCompleted", VideoCompletedHandler);
+        EventManager.StopListening("VideoFailed", VideoFailedHandler);
     }
 
     void Start()
@@ -137,6 +137,7 @@ public class VideoLimitedOffer : MonoBehaviour
 
     void VideoFailedHandler(GameEventArg ev)
     {
+        isWatchingVideoForOffer = false;
         Hide();
     }
 

@@ -41,6 +41,11 @@ public class PopupTests : SceneTest {
 		Assert.Equal(1, PlayerPrefs.GetInt("DAILY_REWARD_GIVEN_1"));
 		Assert.False(CoreServices.Instance.PopupLock);
 		Assert.Equal("hide", daily.GetComponent<Animator>().LastTrigger);
+
+		daily.CheckDailyReward();
+		daily.GiveReward();
+		Assert.Equal(0, daily.CurrentDay);
+		Assert.Single(gifts);
 	}
 
 	[Fact]
@@ -86,8 +91,12 @@ public class PopupTests : SceneTest {
 	}
 
 	[Fact]
-	public void AfterDontAskAgainTheAppSettingsOpen() {
+	public void FirstRequestAsksTheDeviceAndAfterDontAskAgainTheAppSettingsOpen() {
 		AndroidPermissionManager.ShowRationale = false;
+		permission.OpenPopup();
+		Assert.Equal("Yes!", permission.AllowButtonText.text);
+		Assert.DoesNotContain("startActivity", Output(permission.AllowPermission));
+
 		permission.OpenPopup();
 		Assert.Equal("Change permission in your device's app settings. Allow Storage permission to share your photos", permission.TextPermissionAsk.text);
 		Assert.Equal("Settings", permission.AllowButtonText.text);

@@ -92,5 +92,13 @@ public class VideoOfferTests : SceneTest {
 		offer.OfferClicked();
 		Assert.False(offer.IsShowing);
 		Assert.Equal(0, KuroGame.hintCount);
+
+		offer.ShowOffer(2);
+		offer.gameObject.SetActive(false);
+		EventManager.TriggerEvent("VideoFailed", new GameEventArg());
+		Assert.True(offer.IsShowing);
+		offer.gameObject.SetActive(true);
+		EventManager.TriggerEvent("VideoFailed", new GameEventArg());
+		Assert.False(offer.IsShowing);
 	}
 }
