@@ -68,20 +68,20 @@ public class DailyRewardPopup : MonoBehaviour {
 	public void CheckDailyReward()
 	{
 		CurrentDay = 0;
-		if (!WasDayGiven (1) && Did24HorsPassedSinceLastReward ())
+		if (!WasDayGiven (1) && Did24HoursPassedSinceLastReward ())
 		{
 			CurrentDay = 1;
-		} else if (!WasDayGiven (2) && Did24HorsPassedSinceLastReward ()) {
+		} else if (!WasDayGiven (2) && Did24HoursPassedSinceLastReward ()) {
 			CurrentDay = 2;
-		} else if (!WasDayGiven (3) && Did24HorsPassedSinceLastReward ()) {
+		} else if (!WasDayGiven (3) && Did24HoursPassedSinceLastReward ()) {
 			CurrentDay = 3;
-		} else if (!WasDayGiven (4) && Did24HorsPassedSinceLastReward ()) {
+		} else if (!WasDayGiven (4) && Did24HoursPassedSinceLastReward ()) {
 			CurrentDay = 4;
-		} else if (!WasDayGiven (5) && Did24HorsPassedSinceLastReward ()) {
+		} else if (!WasDayGiven (5) && Did24HoursPassedSinceLastReward ()) {
 			CurrentDay = 5;
-		} else if (!WasDayGiven (6) && Did24HorsPassedSinceLastReward ()) {
+		} else if (!WasDayGiven (6) && Did24HoursPassedSinceLastReward ()) {
 			CurrentDay = 6;
-		}  else if (!WasDayGiven (7) && Did24HorsPassedSinceLastReward ()) {
+		}  else if (!WasDayGiven (7) && Did24HoursPassedSinceLastReward ()) {
 			CurrentDay = 7;
 		}
 
@@ -94,15 +94,12 @@ public class DailyRewardPopup : MonoBehaviour {
 	/// The last claim is stored as DateTime ticks in local time. With no stored claim, the wait
 	/// counts as over.
 	/// </summary>
-	bool Did24HorsPassedSinceLastReward()
+	bool Did24HoursPassedSinceLastReward()
 	{
 		if (PlayerPrefs.HasKey ("LAST_DAILY_REWARD_DATETIME")) {
 			DateTime lastRewardDate =  new DateTime (long.Parse (PlayerPrefs.GetString ("LAST_DAILY_REWARD_DATETIME")));
 			
-			TimeSpan tmSpan = DateTime.Now - lastRewardDate;
-
-			double totalHours = tmSpan.TotalHours; 
-			if (totalHours >= 24) {
+			if ((DateTime.Now - lastRewardDate).TotalHours >= 24) {
 				return true;
 			}
 			return false;
