@@ -13,7 +13,7 @@ public class PriceAchievementRow : MonoBehaviour {
 	/// Every part is hidden first, so a row that is neither claimed nor unlocked stays hidden.
 	/// Claimed takes priority over unlocked.
 	/// </summary>
-	public void SetUp (AchievementRowMenu achievementRow, bool wasClaimed, bool WasUnlocked){
+	public void SetUp (AchievementRowMenu achievementRow, bool wasClaimed, bool wasUnlocked){
         AchievementRow = achievementRow;
 
 		Tick.gameObject.SetActive(false);
@@ -22,7 +22,7 @@ public class PriceAchievementRow : MonoBehaviour {
 
 		if (wasClaimed){
 			SetAsClaimed();
-		}else if (WasUnlocked){
+		}else if (wasUnlocked){
 			SetAsToClaim();
 		}
 	}
