@@ -24,7 +24,7 @@ public class AdjustOffsetForIphoneX : MonoBehaviour {
     {
         // Height over width, so a 1080x2340 portrait screen gives about 2.17 and passes; landscape
         // screens always give under 1 and fail.
-        if ((float)Screen.height / (float)Screen.width > 1.9f)
+        if ((float)Screen.height / Screen.width > 1.9f)
         {
             return true;
         }

@@ -8,7 +8,7 @@ public class CameraAdjustments : MonoBehaviour
 	// Use this for initialization
 	void Awake () 
     {
-        float aspectRatio = (float)Screen.height / (float)Screen.width;
+        float aspectRatio = (float)Screen.height / Screen.width;
         // Same threshold as AdjustOffsetForIphoneX.IsIphoneX, kept separate, so changing one does
         // not change the other.
         if (aspectRatio > 1.9f)

@@ -12,7 +12,7 @@ public class WorldProgressBar : MonoBehaviour {
 	public Color[] BgColors;
 
 	public void UpdateBar (bool forceDisable = false){
-		var prefKey = "LAST_LEVEL_COMPLETE_" + UsageManager.Instance.CurrentZone.ToString();;
+		var prefKey = "LAST_LEVEL_COMPLETE_" + UsageManager.Instance.CurrentZone.ToString();
 		// Hidden when forced or when this world has no saved level.
 		if(!forceDisable && PlayerPrefs.HasKey(prefKey)){
 			var lastCompleteLevel = PlayerPrefs.GetInt(prefKey);
